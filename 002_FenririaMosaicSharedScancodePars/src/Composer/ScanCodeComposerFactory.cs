@@ -10,7 +10,7 @@ namespace Fenriria.Mosaic.Shared.ScancodeParsers.Composer
 	{
 		public static IScanCodeComposer CreateScanCodeComposer(ScanCodeComposerType scancodeComposerType)
 		{
-			if (scancodeComposerType == ScanCodeComposerType.Gs1_PartPack)
+			if (scancodeComposerType == ScanCodeComposerType.GS1PartPack)
 			{
 				return new Gs1PartPackComposer();
 			}
