@@ -6,7 +6,7 @@ namespace Fenriria.Mosaic.Shared.ScancodeParsers
     public enum ScancodeParserType
     {
         /// <summary>
-        /// A <see cref="Singapur.SingapurCode128Parser"/> instance will be created.
+        /// A <see cref="Matrix.Singapur.SingapurMatrixCodeParser"/> instance will be created.
         /// </summary>
         Singapur,
 
@@ -16,7 +16,7 @@ namespace Fenriria.Mosaic.Shared.ScancodeParsers
         GS1,
 
         /// <summary>
-        /// A <see cref="RawParser"/> instance will be created.
+        /// A <see cref="Raw.RawScancodeParser"/> instance will be created.
         /// </summary>
         Raw,
 
