@@ -19,7 +19,7 @@ namespace Fenriria.Mosaic.Shared.ScancodeParsers.Matrix.Ifa
 
             if (!string.IsNullOrEmpty(itemCode) && itemCode.StartsWith(PznPrefix) && itemCode.Length == ItemCodeLength)
             {
-                result = itemCode.Substring(2, 8);
+                result = itemCode.Substring(PznPrefix.Length, 8);
                 success = true;
             }
 
